@@ -712,7 +712,7 @@ public class easy : MonoBehaviour
         }
         else if (buttonName == "atkgauche")
         {
-            bateau_ship.StartCoroutine("shoot_left");
+
         }
         else if (buttonName == "Shoot")
         {
