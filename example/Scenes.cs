@@ -86,13 +86,13 @@ public static class Scenes
         keep.gameObject.SetActive(false);
         GameManager gm = o.AddComponent<GameManager>();
         string[] cars = { "Barque", "Sloop", "Brick", "Galion" };
-        gm.car = cars.Select((n, i) => new GameManager.Car { name = n, iam = Player(n, keep), iam_present = Prefab("preview_" + n, "Untagged", keep), igot = i == 0, cost = i * 50000 }).ToList();
         GameObject shot = Prefab("shuriken", "Player", keep);
         shot.AddComponent<Rigidbody>();
         Box(shot, 0.5f, true);
         shot.AddComponent<hit>();
+        gm.car = cars.Select((n, i) => new GameManager.Car { name = n, iam = Player(n, keep, shot), iam_present = Prefab("preview_" + n, "Untagged", keep), igot = i == 0, cost = i * 50000 }).ToList();
         string[] armes = { "Sabre", "Pistolet", "Tromblon" };
-        gm.weapon = armes.Select((n, i) => new GameManager.Arme { name = n, iam = Arme(n, keep, shot), igot = i == 0 }).ToList();
+        gm.weapon = armes.Select((n, i) => new GameManager.Arme { name = n, iam = Prefab(n, "Untagged", keep), igot = i == 0 }).ToList();
         gm.stuff = Enumerable.Range(0, 4).Select(i => new GameManager.Stuff { atk = 5 - i }).ToList();
         gm.money = 60000;
         gm.lvl = new int[21];
@@ -103,8 +103,8 @@ public static class Scenes
         gm.igotlvl = new[] { 0, 5000, 10000, 20000 };
     }
 
-    /// <summary>A playable character: helper and the parts that easy reads from it.</summary>
-    static GameObject Player(string name, Transform keep)
+    /// <summary>A playable character: helper and the parts that easy reads from it, a shuriken thrower.</summary>
+    static GameObject Player(string name, Transform keep, GameObject shot)
     {
         GameObject p = Prefab(name, "Player", keep);
         Box(p, 1);
@@ -118,16 +118,10 @@ public static class Scenes
         h.Target = Obj("Target", p.transform, -0.5f, 1, 0);
         h.Target.AddComponent<Rigidbody>().isKinematic = true;
         h.trail = Obj("trail", p.transform).AddComponent<SmoothTrail>();
+        h.weapon = h.ShootPos.AddComponent<Weapon>();
+        h.weapon.muzzle = h.ShootPos.transform;
+        h.weapon.projectile = shot;
         return p;
-    }
-
-    static GameObject Arme(string name, Transform keep, GameObject shot)
-    {
-        GameObject w = Prefab(name, "Untagged", keep);
-        Weapon weapon = w.AddComponent<Weapon>();
-        weapon.muzzle = w.transform;
-        weapon.projectile = shot;
-        return w;
     }
 
     /// <summary>The virtual pad of control.cs and a panel toggled by a bouton.</summary>

@@ -121,7 +121,9 @@ public class JobTests : Play
         Assert.True(e.bateau_camera.activeSelf && e.beauteau_control.activeSelf);
         Assert.False(e.player_control.activeSelf);
         float heading = e.bateau.transform.eulerAngles.y;
+        Vector3 at = e.bateau.transform.position;
         Do("touch left 3", "wait 1");
+        Assert.InRange(Vector3.Distance(at, e.bateau.transform.position), 1.9f, 2.1f);
         Assert.Equal(3, e.bar.transform.eulerAngles.z, 3);
         Assert.InRange(e.bateau.transform.eulerAngles.y - heading, 29, 32);
         Do("press atkdroite", "release atkdroite", "wait 0.5");
@@ -191,6 +193,7 @@ public class JobTests : Play
     {
         OnFoot();
         GameManager.me.inlevel = 1;
+        GameManager.me.car[2].igot = true;
         easy.me.score = 25;
         Do("move Player 0 -1 0");
         Assert.False(easy.me.menu_game.activeSelf);
@@ -205,6 +208,7 @@ public class JobTests : Play
         Boot("Menu", false);
         Assert.Equal(60025, GameManager.me.money);
         Assert.Equal(40, GameManager.me.lvl[1]);
+        Assert.True(GameManager.me.car[2].igot);
     }
 
     [Fact]
