@@ -18,14 +18,14 @@ public class RuleTests : Play
         Do("tap pos");
         Assert.True(Logged("J'ai cliqué on sais pas ou"));
         Assert.Equal(0, m.page);
-        for (int i = 0; i < 3; i++) Do("tap droite", "wait 1");
+        Do("tap droite", "tap droite");
+        Assert.Equal(1, m.page);
+        Do("wait 1", "tap droite", "wait 1", "tap droite", "wait 1");
         Assert.Equal(3, m.page);
         Assert.False(m.bt_droite.activeSelf);
         Assert.True(m.cost.gameObject.activeSelf);
         Assert.False(m.buy.activeSelf);
         Assert.False(m.bt_start.activeSelf);
-        Do("tap droite");
-        Assert.Equal(3, m.page);
     }
 
     [Fact]
