@@ -71,9 +71,12 @@ public static class Host
         {
             foreach (GameObject g in Engine.scene.Where(o => o.activeInHierarchy).ToArray())
             {
-                if (down) g.SendMessage("On_ButtonDown", button, SendMessageOptions.DontRequireReceiver);
-                if (down) g.SendMessage("On_ButtonPress", button, SendMessageOptions.DontRequireReceiver);
-                if (!down) g.SendMessage("On_ButtonUp", button, SendMessageOptions.DontRequireReceiver);
+                if (down)
+                {
+                    g.SendMessage("On_ButtonDown", button, SendMessageOptions.DontRequireReceiver);
+                    g.SendMessage("On_ButtonPress", button, SendMessageOptions.DontRequireReceiver);
+                }
+                else g.SendMessage("On_ButtonUp", button, SendMessageOptions.DontRequireReceiver);
             }
         });
     }

@@ -25,19 +25,16 @@ public static class Scenes
         Engine.scenes["pirate"] = Pirate;
     }
 
-    static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0)
-    {
-        GameObject g = new GameObject(name);
-        g.transform.parent = parent;
-        g.transform.localPosition = new Vector3(x, y, z);
-        return g;
-    }
+    static GameObject Obj(string name, Transform parent = null, float x = 0, float y = 0, float z = 0) =>
+        Place(new GameObject(name), parent, new Vector3(x, y, z));
 
-    static GameObject Ui(string name, Transform parent, float x = 0, float y = 0)
+    static GameObject Ui(string name, Transform parent, float x = 0, float y = 0) =>
+        Place(new GameObject(name, typeof(RectTransform)), parent, new Vector3(x, y, 0));
+
+    static GameObject Place(GameObject g, Transform parent, Vector3 at)
     {
-        GameObject g = new GameObject(name, typeof(RectTransform));
         g.transform.parent = parent;
-        g.transform.localPosition = new Vector3(x, y, 0);
+        g.transform.localPosition = at;
         return g;
     }
 

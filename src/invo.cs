@@ -72,7 +72,8 @@ public class invo : MonoBehaviour {
         }
         GameObject o = Instantiate(card);
         o.transform.SetParent(loot_zone.transform);
-        o.GetComponent<Item>().loot = made[Random.Range(0, made.Count)];
-        Debug.Log("loot " + o.GetComponent<Item>().loot.rname);
+        Item dropped = o.GetComponent<Item>();
+        dropped.loot = made[Random.Range(0, made.Count)];
+        Debug.Log("loot " + dropped.loot.rname);
     }
 }

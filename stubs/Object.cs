@@ -56,7 +56,6 @@ namespace UnityEngine
                 if (!typeof(Transform).IsAssignableFrom(c)) AddComponent(c);
         }
 
-        internal override bool Dead => dead;
         public Transform transform => (Transform)comps[0];
         public GameObject gameObject => this;
         public bool activeSelf => self;
@@ -210,7 +209,7 @@ namespace UnityEngine
             position = pos;
             rotation = rot;
             localScale = par == null ? scale : Vector3.Divide(scale, par.lossyScale);
-            if (was != go.activeInHierarchy) Engine.Activation(go, was);
+            Engine.Activation(go, was);
         }
         internal void Attach(Transform p)
         {
