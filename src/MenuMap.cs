@@ -143,8 +143,8 @@ public class MenuMap : MonoBehaviour {
 				
 			
 
-				// Both the tween completion and the one-second wait set ready; neither clears it
-				// here.
+				// Input waits until the tween completion or the one-second wait sets ready again.
+				ready = false;
 				hot_cam(10f);
 				StartCoroutine("wait");
 				
@@ -153,6 +153,7 @@ public class MenuMap : MonoBehaviour {
 			}
 			else if(gesture.pickedObject.name == "gauche"){
 				
+				ready = false;
 				hot_cam_gauche(10f);
 				StartCoroutine("wait");
 			

@@ -193,7 +193,7 @@ public class easy : MonoBehaviour
         bb();
         txtscore.Text = score.ToString();
 
-        // While a rope is out, rope_ready stays true and this proximity check is skipped; once the
+        // While a rope is out, rope_ready is false and this proximity check runs; once the
         // player is within 2.5 units of cible, any rope is removed and the ship control button is
         // offered again.
         if (!rope_ready)
@@ -225,6 +225,8 @@ public class easy : MonoBehaviour
         {
             if(!atk_shu)
             {
+                atk_shu = true;
+                StartCoroutine("create_shuriken");
             }
         }
         else
@@ -504,8 +506,8 @@ public class easy : MonoBehaviour
     }
 
     /// <summary>
-    /// Throws a grapple rope from cible to the player. rope_ready is set false here, but bb() sets
-    /// it true again right after calling this.
+    /// Throws a grapple rope from cible to the player. rope_ready is set false here, so the
+    /// proximity check in Update removes the rope once the player reaches cible.
     /// </summary>
     public void rope()
     {
@@ -683,9 +685,6 @@ public class easy : MonoBehaviour
                     cible.transform.position = GameObject.Find("abordage").transform.position;
                     rope();
                 }
-                // Set after rope() so the proximity check in Update stays off while the rope is
-                // out.
-                rope_ready = true;
             }
         }
     }

@@ -140,10 +140,10 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void GrappleRopeThrownThenDropped()
+    public void GrappleRopeThrownDroppedAndRemovedOnArrival()
     {
         OnFoot();
-        Do("move Player 0 0 8", "press shoot", "release shoot");
+        Do("press shoot", "release shoot");
         easy e = easy.me;
         Assert.NotNull(e.quick);
         Assert.Equal(Find("abordage").transform.position.z, e.cible.transform.position.z);
@@ -155,6 +155,11 @@ public class JobTests : Play
         Do("wait 1", "press shoot", "release shoot");
         Assert.True(e.quick == null);
         Assert.Equal(0, e.ik.solver.leftHandEffector.positionWeight);
+        Assert.True(e.bouton_controle_bateau.activeSelf);
+        Do("wait 1", "press shoot", "release shoot");
+        Assert.NotNull(Find("Rope"));
+        Do("move Player 0 0 9");
+        Assert.Null(Find("Rope"));
         Assert.True(e.bouton_controle_bateau.activeSelf);
     }
 
@@ -173,6 +178,29 @@ public class JobTests : Play
         Assert.True(e.trail.Emit);
         Do("anim Base Layer.atk");
         Assert.False(e.trail.Emit);
+    }
+
+    [Fact]
+    public void ShurikenThrownOnceEachTimeTheStateIsEntered()
+    {
+        OnFoot();
+        Transform muzzle = easy.me.weapon.muzzle;
+        Do("anim Base Layer.shuriken", "wait 0.24");
+        Assert.Equal(0, Count("shuriken(Clone)"));
+        Do("wait 0.02");
+        GameObject shot = Find("shuriken(Clone)");
+        Assert.Equal(1, Count("shuriken(Clone)"));
+        Assert.Equal("Player", shot.tag);
+        Assert.Equal(muzzle.position.z, shot.transform.position.z, 3);
+        Assert.Equal(muzzle.forward * easy.me.weapon.force, shot.GetComponent<Rigidbody>().velocity);
+        Do("wait 0.1");
+        for (int i = 0; i < 20; i++)
+        {
+            Do("wait 0.06");
+            Assert.Equal(0, Count("shuriken(Clone)"));
+        }
+        Do("anim Base Layer.atk", "anim Base Layer.shuriken", "wait 0.26");
+        Assert.Equal(1, Count("shuriken(Clone)"));
     }
 
     [Fact]

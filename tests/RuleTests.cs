@@ -49,11 +49,14 @@ public class RuleTests : Play
     }
 
     [Fact]
-    public void MapArrowHiddenOnTheLastPage()
+    public void MapIgnoresArrowsDuringASlideAndHidesTheLastOne()
     {
         Boot("level");
         MenuMap map = Find("Main Camera").GetComponent<MenuMap>();
-        Do("wait 1", "tap droite", "wait 1", "tap droite", "wait 1");
+        Do("wait 1", "tap droite", "tap droite", "wait 2");
+        Assert.Equal(1, map.page);
+        Assert.Equal(10, map.transform.position.x, 3);
+        Do("tap droite", "wait 1");
         Assert.Equal(2, map.page);
         Assert.False(map.bt_droite.activeSelf);
         Assert.Equal(20, map.transform.position.x, 3);
