@@ -147,8 +147,8 @@ namespace UnityEngine
         {
             bool now = g.activeInHierarchy;
             if (now == was || (loading && now)) return;
-            List<Component> all = new List<Component>();
-            GameObject.Walk(g, o => all.AddRange(o.comps));
+            List<Component> all = new List<Component>(g.comps);
+            foreach (Transform k in g.transform.kids) GameObject.Walk(k.gameObject, o => all.AddRange(o.comps));
             foreach (Component c in all)
                 if (now) Wake(c); else Sleep(c);
         }
