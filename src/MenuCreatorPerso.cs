@@ -58,6 +58,8 @@ public class MenuCreatorPerso : MonoBehaviour {
 		// The preview is scaled five times up; every later preview swap uses the same scale.
 		temp_car = Instantiate(GameManager.me.car[page].iam_present, pos.transform.position, pos.transform.rotation) as GameObject;
 		temp_car.transform.localScale = new Vector3(5,5,5);
+		// Sets the name at start because LateUpdate only refreshes it while ready is false.
+		nom.Text = GameManager.me.car[page].name;
 		StartCoroutine(wait());
 		StartCoroutine(wait2());
 		

@@ -479,17 +479,15 @@ public class easy : MonoBehaviour
             GameManager.me.money = GameManager.me.money + score;
             txt_fin_score.Text = "Score: " + score.ToString() ;
             txt_fin_best.Text = "Best: " +GameManager.me.lvl[i].ToString() ;
+            // Progress is saved as soon as best score and money are updated, before finishim lets
+            // a touch leave the level and end this coroutine.
+            GameManager.me.saveProgress();
            
             yield return new WaitForSeconds(1.5f);
             // finishim is set only after the score has shown for 1.5 s, so the touch that ends the
             // game cannot also leave the level.
             finishim = true;
             SA_Singleton<AndroidAdMobController>.instance.ShowInterstitialAd();
-            yield return new WaitForSeconds(1.5f);
-            
-            // Progress is saved last, 1.5 s after the ad, so best score and money are already
-            // updated when it is written.
-            GameManager.me.saveProgress();
         }
     }
 

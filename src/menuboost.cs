@@ -48,6 +48,8 @@ public class menuboost : MonoBehaviour {
 		GameManager.me.stuff[1].level = GameManager.me.car[GameManager.me.incar].def;
 		GameManager.me.stuff[2].level = GameManager.me.car[GameManager.me.incar].level;
 		GameManager.me.stuff[3].level = GameManager.me.car[GameManager.me.incar].nitro;
+		// Last valid page of the list that buy indexes: the vehicles in CarSelect, igotlvl elsewhere.
+		pagecount = (Application.loadedLevelName == "CarSelect" ? GameManager.me.car.Count : GameManager.me.igotlvl.Length) -1;
 		EasyFontTextMesh money = GameObject.Find("cash").GetComponent<EasyFontTextMesh>();
 		money.Text = "" + GameManager.me.money + "";
 		
@@ -211,13 +213,13 @@ public class menuboost : MonoBehaviour {
 			}else if(gesture.pickedObject.name == "7"){
 				refresh(int.Parse(gesture.pickedObject.name));
 				
-			}else if(gesture.pickedObject.name == "droite"){
+			}else if(gesture.pickedObject.name == "droite" && page < pagecount){
 				
 				page = page +1;
 				ready = false;
 				hot();
 			}
-			else if(gesture.pickedObject.name == "gauche"){
+			else if(gesture.pickedObject.name == "gauche" && page > 0){
 				
 				page = page -1;
 				ready = false;
@@ -225,13 +227,16 @@ public class menuboost : MonoBehaviour {
 			}
 			else if(gesture.pickedObject.name == "buy"){
 				// Price source depends on the loaded scene: vehicle cost in CarSelect, igotlvl
-				// elsewhere.
+				// elsewhere. Only what money covers is bought, and a vehicle only once.
 				if(Application.loadedLevelName == "CarSelect")
 				{
-					GameManager.me.car[page].igot = true;
-					GameManager.me.money = GameManager.me.money - (GameManager.me.car[page].cost);
+					if(!GameManager.me.car[page].igot && GameManager.me.money >= GameManager.me.car[page].cost)
+					{
+						GameManager.me.car[page].igot = true;
+						GameManager.me.money = GameManager.me.money - (GameManager.me.car[page].cost);
+					}
 				}
-				else
+				else if(GameManager.me.money >= GameManager.me.igotlvl[page])
 				{
 					GameManager.me.money = GameManager.me.money - (GameManager.me.igotlvl[page]);
 				}

@@ -60,9 +60,14 @@ public class JobTests : Play
         Assert.Equal(2, GameManager.me.car[0].atk);
         Assert.Equal(1, GameManager.me.car[0].level);
         menuboost m = Find("menuboost").GetComponent<menuboost>();
-        Do("tap droite", "wait 2", "tap buy");
+        Do("tap gauche", "tap droite", "wait 2", "tap buy");
         Assert.Equal(1, m.page);
         Assert.Equal(51000, GameManager.me.money);
+        Do("tap droite", "wait 2", "tap droite", "wait 2", "tap droite", "wait 2");
+        Assert.Equal(3, m.page);
+        GameManager.me.money = 4000;
+        Do("tap buy");
+        Assert.Equal(4000, GameManager.me.money);
         Do("tap readybt");
         Assert.Equal("Loading", m.txt.Text);
         Assert.Equal("level", Application.loadedLevelName);
@@ -229,7 +234,7 @@ public class JobTests : Play
         Assert.Equal("Score: 25", Text("txt_fin_score"));
         Assert.Equal("Best: 40", Text("txt_fin_best"));
         Assert.Equal(60025, GameManager.me.money);
-        Do("wait 3");
+        Do("wait 1.6");
         Assert.True(Logged("ad: interstitial shown (no ad network)"));
         Do("touch left");
         Assert.Equal("Menu", Application.loadedLevelName);
