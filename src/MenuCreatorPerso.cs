@@ -56,7 +56,7 @@ public class MenuCreatorPerso : MonoBehaviour {
 		pagecount = GameManager.me.car.Count -1;
 		money.Text = GameManager.me.money.ToString();
 		// The preview is scaled five times up; every later preview swap uses the same scale.
-		temp_car = Instantiate(GameManager.me.car[page].iam_present, pos.transform.position, pos.transform.rotation) as GameObject;
+		temp_car = Instantiate(GameManager.me.car[page].iam_present, pos.transform.position, pos.transform.rotation);
 		temp_car.transform.localScale = new Vector3(5,5,5);
 		// Sets the name at start because LateUpdate only refreshes it while ready is false.
 		nom.Text = GameManager.me.car[page].name;
@@ -198,7 +198,7 @@ public class MenuCreatorPerso : MonoBehaviour {
 					Destroy(temp_car);
 				}
 				
-				temp_car = Instantiate(GameManager.me.car[page].iam_present, pos.transform.position, pos.transform.rotation) as GameObject;
+				temp_car = Instantiate(GameManager.me.car[page].iam_present, pos.transform.position, pos.transform.rotation);
 				temp_car.transform.localScale = new Vector3(5,5,5);
 			}
 			else if(gesture.pickedObject.name == "gauche"){
@@ -210,7 +210,7 @@ public class MenuCreatorPerso : MonoBehaviour {
 					Destroy(temp_car);
 				}
 				
-				temp_car = Instantiate(GameManager.me.car[page].iam_present, pos.transform.position, pos.transform.rotation) as GameObject;
+				temp_car = Instantiate(GameManager.me.car[page].iam_present, pos.transform.position, pos.transform.rotation);
 				temp_car.transform.localScale = new Vector3(5,5,5);
 			}
 			else if(gesture.pickedObject.name == "BuyAll"){

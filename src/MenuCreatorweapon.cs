@@ -55,7 +55,7 @@ public class MenuCreatorweapon : MonoBehaviour {
 		// list.
 		pagecount = GameManager.me.weapon.Count -1;
 		money.Text = GameManager.me.money.ToString();
-		temp_car = Instantiate(GameManager.me.weapon[page].iam, pos.transform.position, pos.transform.rotation) as GameObject;
+		temp_car = Instantiate(GameManager.me.weapon[page].iam, pos.transform.position, pos.transform.rotation);
 		// Weapon previews are shown at ten times scale, also used when swapping pages.
 		temp_car.transform.localScale = new Vector3(10,10,10);
 		// Sets the name at start because LateUpdate only refreshes it while ready is false.
@@ -193,7 +193,7 @@ public class MenuCreatorweapon : MonoBehaviour {
 					Destroy(temp_car);
 				}
 				
-				temp_car = Instantiate(GameManager.me.weapon[page].iam, pos.transform.position, pos.transform.rotation) as GameObject;
+				temp_car = Instantiate(GameManager.me.weapon[page].iam, pos.transform.position, pos.transform.rotation);
 				temp_car.transform.localScale = new Vector3(10,10,10);
 			}
 			else if(gesture.pickedObject.name == "gauche"){
@@ -205,7 +205,7 @@ public class MenuCreatorweapon : MonoBehaviour {
 					Destroy(temp_car);
 				}
 				
-				temp_car = Instantiate(GameManager.me.weapon[page].iam, pos.transform.position, pos.transform.rotation) as GameObject;
+				temp_car = Instantiate(GameManager.me.weapon[page].iam, pos.transform.position, pos.transform.rotation);
 				temp_car.transform.localScale = new Vector3(10,10,10);
 			}
 			else if(gesture.pickedObject.name == "BuyAll"){

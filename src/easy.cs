@@ -125,11 +125,11 @@ public class easy : MonoBehaviour
         // The character prefab is picked by GameManager's current index and dropped at a random
         // Respawn point; at least one object tagged "Respawn" must exist or Random.Range(0, 0)
         // indexes an empty array.
-        GameObject obj = Instantiate(GameManager.me.car[GameManager.me.incar].iam, Respawn[Random.Range(0, Respawn.Length)].transform.position, Quaternion.identity) as GameObject;
+        GameObject obj = Instantiate(GameManager.me.car[GameManager.me.incar].iam, Respawn[Random.Range(0, Respawn.Length)].transform.position, Quaternion.identity);
         helper help = obj.GetComponent<helper>();
         // The weapon is parented under the helper's weapon_pos so it follows the hand that holds
         // it.
-        GameObject objw = Instantiate(GameManager.me.weapon[GameManager.me.inweapon].iam, help.weapon_pos.transform.position, help.weapon_pos.transform.rotation) as GameObject;
+        GameObject objw = Instantiate(GameManager.me.weapon[GameManager.me.inweapon].iam, help.weapon_pos.transform.position, help.weapon_pos.transform.rotation);
         objw.transform.parent = help.weapon_pos.transform;
         // The root is renamed "Player" so other scripts can find it by name.
         player_root = obj.transform.root.gameObject;
@@ -156,7 +156,7 @@ public class easy : MonoBehaviour
         // enemy_max at 0 or below none spawn.
         while(i<enemy_max)
         {
-            GameObject enemy1 = Instantiate(prefab[Random.Range(0, prefab.Length)] , StartPos[Random.Range(0 , StartPos.Length)].transform.position, Quaternion.identity) as GameObject;
+            Instantiate(prefab[Random.Range(0, prefab.Length)] , StartPos[Random.Range(0 , StartPos.Length)].transform.position, Quaternion.identity);
             i++;
         }
         txtinfo.Text = "Ready";
@@ -426,7 +426,7 @@ public class easy : MonoBehaviour
     IEnumerator create_fleche()
     {
         yield return new WaitForSeconds(0.1f);
-        GameObject Obj = Instantiate(Fleche, ShootPos.transform.position, ShootPos.transform.rotation) as GameObject;
+        GameObject Obj = Instantiate(Fleche, ShootPos.transform.position, ShootPos.transform.rotation);
         Obj.tag = "Player";
         sonsword[Random.Range(0, sonsword.Length)].Play();
     }
@@ -449,7 +449,6 @@ public class easy : MonoBehaviour
 		TweenParms tween  = new TweenParms();
 		// The tween is relative: "true" in Prop offsets position by -1.3 on y, and the yoyo loop
 		// brings it back.
-		Vector3 posi = transform.localPosition;
 		tween.Prop("position", new Vector3(0, -1.3f, 0), true);
 		tween.Ease(EaseType.EaseInOutBounce);
 		tween.Loops(1, LoopType.Yoyo);
@@ -528,7 +527,7 @@ public class easy : MonoBehaviour
         temprope.enablePhysics = true;
         temprope.enableRopeController = true;
         temprope.ApplyRopeSettings();
-        quick = temprope.GetComponent("QuickRope2") as QuickRope2;
+        quick = temprope.GetComponent<QuickRope2>();
         quick.AttachObject(cible, 0, false);
 
         temprope.AttachObject(Player, temprope.Joints.Count - 1, true);
@@ -988,8 +987,7 @@ public class easy : MonoBehaviour
 
         float xPos = Random.Range(xMin, xMax);
         float zPos = Random.Range(zMin, zMax);
-        Vector3 posi = new Vector3(xPos, 0, zPos);
-        return posi;
+        return new Vector3(xPos, 0, zPos);
     }
 
     //*************	End Touches Virtuelles	*************  

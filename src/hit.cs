@@ -38,7 +38,7 @@ public class hit : MonoBehaviour
                 // DontRequireReceiver lets targets without a Damage method be hit without an
                 // error.
                 obj.gameObject.SendMessage("Damage",SendMessageOptions.DontRequireReceiver);
-                GameObject g = Instantiate(info_txt, obj.transform.position, Quaternion.identity) as GameObject;
+                Instantiate(info_txt, obj.transform.position, Quaternion.identity);
             }
             else if (obj.gameObject.tag == "Ennemy_ship")
             {
