@@ -42,15 +42,12 @@ public class Generation : MonoBehaviour {
 
             // Each stat has about a 9 percent chance, 91 to 99 of 0 to 99, of dropping to 30
             // percent.
-            bool a = Random.Range(0, 100) > 90;
-            if(a)
+            if(Random.Range(0, 100) > 90)
                 l.atk =(int)( l.atk*0.3f);
-            a = Random.Range(0, 100) > 90;
-            if (a)
+            if (Random.Range(0, 100) > 90)
                 l.def = (int)(l.def * 0.3f);
 
-            a = Random.Range(0, 100) > 90;
-            if (a)
+            if (Random.Range(0, 100) > 90)
                 l.mtk = (int)(l.mtk * 0.3f);
 
 
@@ -68,7 +65,7 @@ public class Generation : MonoBehaviour {
             l.name = rname;
             l.rname = rname;
 
-            o.name = base_name + "" + rname;
+            o.name = base_name + rname;
 
             Count++;
             g++;

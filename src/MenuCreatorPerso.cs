@@ -264,7 +264,7 @@ public class MenuCreatorPerso : MonoBehaviour {
 		GameObject select_menu = GameObject.Find("select_menu");
 		
 		TweenParms myTweenParms = new TweenParms();
-		// Relative 360° turn, so the menu ends where it started; completion clears ready.
+		// Relative 360° turn, so the menu ends where it started; completion sets ready again.
 		myTweenParms.Prop("rotation", new Vector3(0,360,0),true);
 		myTweenParms.Ease(EaseType.EaseOutQuart);
 		myTweenParms.OnComplete(readybis);

@@ -565,11 +565,11 @@ public class easy : MonoBehaviour
             if (Screen.width / 2 > gesture.position.x)
             {
 
-                Vector3 tst = bar.transform.eulerAngles;
+                Vector3 angles = bar.transform.eulerAngles;
 
-                tst.z = tst.z + gesture.deltaPosition.x;
+                angles.z = angles.z + gesture.deltaPosition.x;
 
-                bar.transform.eulerAngles = tst;
+                bar.transform.eulerAngles = angles;
                 bateau_ship.setSteerInput(Mathf.Clamp(gesture.deltaPosition.x, -1, 1));
             }
         }
@@ -958,7 +958,7 @@ public class easy : MonoBehaviour
 
     public GameObject proche(GameObject[] arrayPlayers, Vector3 pos)
     {
-        GameObject getclosets = null;
+        GameObject closest = null;
         float closestDist = 1000f;
         foreach (GameObject go in arrayPlayers)
         {
@@ -967,10 +967,10 @@ public class easy : MonoBehaviour
             if (dist < closestDist)
             {
                 closestDist = dist;
-                getclosets = go;
+                closest = go;
             }
         }
-        return getclosets;
+        return closest;
     }
 
     /// <summary>

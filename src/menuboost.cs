@@ -59,12 +59,12 @@ public class menuboost : MonoBehaviour {
 		{
 			
 			EasyFontTextMesh txt = GameObject.Find("info"+a).GetComponent<EasyFontTextMesh>();
-			string b = "";
+			string bars = "";
 			for(int c = 0; c <= GameManager.me.stuff[a].level; c++)
 			{
-				b = b + "I";
+				bars = bars + "I";
 			}
-			txt.Text = b;
+			txt.Text = bars;
 			
 		}
 		
@@ -128,24 +128,24 @@ public class menuboost : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Buys one step of stat me; the next step costs 1000*(level+1), so level 2 to 3 costs 3000.
+	/// Buys one step of stat; the next step costs 1000*(level+1), so level 2 to 3 costs 3000.
 	/// Level 8 is the cap.
 	/// </summary>
-	void refresh(int me){
+	void refresh(int stat){
 		
-		Debug.Log(GameManager.me.incar + "refresh " + me);
+		Debug.Log(GameManager.me.incar + "refresh " + stat);
 		
-		if(GameManager.me.money >= (1000*(GameManager.me.stuff[me].level+1)) && GameManager.me.stuff[me].level != 8)
+		if(GameManager.me.money >= (1000*(GameManager.me.stuff[stat].level+1)) && GameManager.me.stuff[stat].level != 8)
 		{
-			GameManager.me.money = GameManager.me.money - (1000*(GameManager.me.stuff[me].level+1));
-			GameManager.me.stuff[me].level++;
-			EasyFontTextMesh txt = GameObject.Find("info"+me).GetComponent<EasyFontTextMesh>();
-			string a = "";
-			for(int b = 0; b <= GameManager.me.stuff[me].level; b++)
+			GameManager.me.money = GameManager.me.money - (1000*(GameManager.me.stuff[stat].level+1));
+			GameManager.me.stuff[stat].level++;
+			EasyFontTextMesh txt = GameObject.Find("info"+stat).GetComponent<EasyFontTextMesh>();
+			string bars = "";
+			for(int b = 0; b <= GameManager.me.stuff[stat].level; b++)
 			{
-				a = a + "I";
+				bars = bars + "I";
 			}
-			txt.Text = a;
+			txt.Text = bars;
 		}
 		
 		// Money is redrawn even if nothing was bought.
