@@ -128,7 +128,7 @@ public class menuboost : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Buys one step of stat; the next step costs 1000*(level+1), so level 2 to 3 costs 3000.
+	/// Buys one step of the given stat; the next step costs 1000*(level+1), so level 2 to 3 costs 3000.
 	/// Level 8 is the cap.
 	/// </summary>
 	void refresh(int stat){
